@@ -50,6 +50,11 @@ namespace Promises
         IPromise<TTAcceptType, TRejectType> Catch(Action<TRejectType> onError);
     }
 
+    [ScriptImport]
+    public interface IPromise<out TTAcceptType> : IPromise
+    {
+    }
+
     /// <summary>
     /// ScriptIgnoreNamespace makes these static members bind to the global Promise rather than a
     /// namespaced name.
