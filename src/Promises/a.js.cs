@@ -6,7 +6,7 @@ namespace Promises
 {
     /// <summary>
     /// Imported script types: these members map to the native JS promise methods, and no C# body
-    /// runs.
+    /// runs in script; on .NET the bodies hand on to the stand-in NativePromise.
     /// </summary>
     [ScriptImport]
     public interface IPromise : IPromiseThen
@@ -63,13 +63,16 @@ namespace Promises
     public static class Promise
     {
         [ScriptName("all")]
-        public static extern IPromise<List<object>, object> All(IPromise[] promises);
+        public static IPromise<List<object>, object> All(IPromise[] promises)
+            => NativePromise.All(promises, new Promise<List<object>, object>(delegate { }));
         
         [ScriptName("race")]
-        public static extern IPromise Race(IPromise[] promises);
+        public static IPromise Race(IPromise[] promises)
+            => NativePromise.Race(promises, new Promise<object, object>(delegate { }));
 
         [ScriptName("resolve")]
-        public static extern IPromise<TAcceptedType> Resolve<TAcceptedType>(TAcceptedType resultValue);
+        public static IPromise<TAcceptedType> Resolve<TAcceptedType>(TAcceptedType resultValue)
+            => new Promise<TAcceptedType, object>((resolve, reject) => resolve(resultValue));
     }
 
     /// <summary>
@@ -77,29 +80,38 @@ namespace Promises
     /// functions.
     /// </summary>
     [ScriptNameAttribute("Promise"), ScriptIgnoreNamespace, ScriptImport]
-    public sealed class Promise<TTAcceptType, TRejectType> : IPromise<TTAcceptType, TRejectType>
+    public sealed class Promise<TTAcceptType, TRejectType> : NativePromise, IPromise<TTAcceptType, TRejectType>, IPromise<TTAcceptType>
     {
-        public extern Promise(PromiseDelegate<TTAcceptType, TRejectType> promiseAction);
+        public Promise(PromiseDelegate<TTAcceptType, TRejectType> promiseAction)
+            : base((resolve, reject) => promiseAction(value => resolve(value), reason => reject(reason)))
+        {
+        }
         
         #region IPromise members
 
         [ScriptName("catch")]
-        public extern IPromise Catch(Action<Exception> onError);
+        public IPromise Catch(Action<Exception> onError)
+            => Then(new Promise<TTAcceptType, TRejectType>(delegate { }), null, Handler(onError));
 
         [ScriptName("catch")]
-        public extern IPromise<TTAcceptType, TRejectType> Catch(Action<TRejectType> onError);
+        public IPromise<TTAcceptType, TRejectType> Catch(Action<TRejectType> onError)
+            => Then(new Promise<TTAcceptType, TRejectType>(delegate { }), null, Handler(onError));
 
         [ScriptName("then")]
-        public extern IPromise Then(Action<object> onResolved);
+        public IPromise Then(Action<object> onResolved)
+            => Then(new Promise<TTAcceptType, TRejectType>(delegate { }), onResolved, null);
 
         [ScriptName("then")]
-        public extern IPromise Then(Action<object> onResolved, Action<Exception> onError);
+        public IPromise Then(Action<object> onResolved, Action<Exception> onError)
+            => Then(new Promise<TTAcceptType, TRejectType>(delegate { }), onResolved, Handler(onError));
 
         [ScriptName("then")]
-        public extern IPromise<TTAcceptType, TRejectType> Then(Action<TTAcceptType> onResolved);
+        public IPromise<TTAcceptType, TRejectType> Then(Action<TTAcceptType> onResolved)
+            => Then(new Promise<TTAcceptType, TRejectType>(delegate { }), Handler(onResolved), null);
 
         [ScriptName("then")]
-        public extern IPromise<TTAcceptType, TRejectType> Then(Action<TTAcceptType> onResolved, Action<TRejectType> onError);
+        public IPromise<TTAcceptType, TRejectType> Then(Action<TTAcceptType> onResolved, Action<TRejectType> onError)
+            => Then(new Promise<TTAcceptType, TRejectType>(delegate { }), Handler(onResolved), Handler(onError));
 
         #endregion
     }
