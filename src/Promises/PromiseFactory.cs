@@ -20,10 +20,8 @@ namespace Promises
         /// </summary>
         public IPromise GetVoid(PromiseDelegate promiseAction)
         {
-            var newPromiseAction = new PromiseDelegate<object, object>(
-                (resolved, reject) => promiseAction(() => resolved(null)));
-            
-            return new Promise<object, object>(newPromiseAction);
+            return new Promise<object, object>(
+                (resolve, reject) => promiseAction(() => resolve(null)));
         }
 
         /// <summary>
@@ -32,10 +30,8 @@ namespace Promises
         public IPromise<TTAcceptType, object> GetAccept<TTAcceptType>(
             PromiseDelegate<TTAcceptType> promiseAction)
         {
-            var newPromiseAction = new PromiseDelegate<TTAcceptType, object>(
+            return new Promise<TTAcceptType, object>(
                 (resolve, reject) => promiseAction(resolve));
-
-            return new Promise<TTAcceptType, object>(newPromiseAction);
         }
 
         /// <summary>
