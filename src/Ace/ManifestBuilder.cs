@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ace;
 using Ace.Core;
 using Ace.Libraries;
 using Ace.Library.Build.CompilerServices.Attributes;
@@ -47,7 +46,7 @@ namespace Bootstrap
     static class InitialiserManifestSection
     {
         [ManifestSectionBuilder("Initialiser")]
-        internal static System.Action<ILibraryContext> CreateInitialiserAction()
+        internal static Action<ILibraryContext> CreateInitialiserAction()
         {
             // Hands back the method group, not a call: registration happens only when the host
             // invokes the delegate during load.
@@ -65,11 +64,11 @@ namespace Bootstrap
         {
             // A new activator per load call, so calling this twice registers the factory twice on
             // the same container.
-            ILibraryActivator initialiser = new PromiseLibraryActivator();
+            ILibraryActivator activator = new PromiseLibraryActivator();
 
             // The container must be set before Initialise, which runs BeforeInitialise against it.
-            initialiser.SetContainer(ctx.CoreContext.Container);
-            initialiser.Initialise();
+            activator.SetContainer(ctx.CoreContext.Container);
+            activator.Initialise();
         }
     }
 
