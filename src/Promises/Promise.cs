@@ -59,7 +59,7 @@ namespace Promises
     /// ScriptIgnoreNamespace makes these static members bind to the global Promise rather than a
     /// namespaced name.
     /// </summary>
-    [ScriptNameAttribute("Promise"), ScriptIgnoreNamespace, ScriptImport]
+    [ScriptName("Promise"), ScriptIgnoreNamespace, ScriptImport]
     public static class Promise
     {
         [ScriptName("all")]
@@ -79,7 +79,7 @@ namespace Promises
     /// Constructing this emits a native Promise; the delegate receives the JS resolve and reject
     /// functions.
     /// </summary>
-    [ScriptNameAttribute("Promise"), ScriptIgnoreNamespace, ScriptImport]
+    [ScriptName("Promise"), ScriptIgnoreNamespace, ScriptImport]
     public sealed class Promise<TTAcceptType, TRejectType> : NativePromise, IPromise<TTAcceptType, TRejectType>, IPromise<TTAcceptType>
     {
         public Promise(PromiseDelegate<TTAcceptType, TRejectType> promiseAction)
