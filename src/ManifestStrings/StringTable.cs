@@ -1,9 +1,7 @@
-using System.Runtime.InteropServices;
 using System.Text;
 
 namespace ManifestStrings
 {
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     static class StringTable
     {
         /// <summary>
